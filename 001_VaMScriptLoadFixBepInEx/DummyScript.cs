@@ -1,5 +1,3 @@
-using UnityEngine;
-
-public class DummyScript : MonoBehaviour
+public class DummyScript
 {
 }

@@ -1,62 +1,47 @@
-// Stand-in for BepInEx, the mod loader that starts the plug-ins in VaM: only the members that they call.
-using System;
+// Stand-in for the BepInEx mod loader: the members called; config entries hold their defaults.
 using System.Reflection;
+using BepInEx.Configuration;
 using BepInEx.Logging;
 using UnityEngine;
 
 namespace BepInEx
 {
-    [AttributeUsage(AttributeTargets.Class)]
     public class BepInPlugin : Attribute
     {
-        public BepInPlugin(string GUID, string Name, string Version)
-        {
-            this.Name = Name;
-        }
-
-        public string Name { get; }
+        public readonly string Name;
+        public BepInPlugin(string GUID, string Name, string Version) => this.Name = Name;
     }
 
-    public class PluginInfo
-    {
-        public string Location { get; internal set; }
-    }
+    public class PluginInfo { public string Location; }
 
     public abstract class BaseUnityPlugin : MonoBehaviour
     {
-        protected BaseUnityPlugin()
-        {
-            Info = new PluginInfo { Location = GetType().Assembly.Location };
-            Logger = BepInEx.Logging.Logger.CreateLogSource(GetType().GetCustomAttribute<BepInPlugin>().Name);
-        }
-
-        public PluginInfo Info { get; }
-
-        protected ManualLogSource Logger { get; }
+        public PluginInfo Info => new() { Location = GetType().Assembly.Location };
+        protected ManualLogSource Logger => BepInEx.Logging.Logger.CreateLogSource(GetType().GetCustomAttribute<BepInPlugin>().Name);
+        protected readonly ConfigFile Config = new();
     }
+}
+
+namespace BepInEx.Configuration
+{
+    public class ConfigFile
+    {
+        public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue) => new() { Value = defaultValue };
+    }
+
+    public class ConfigEntry<T> { public T Value; }
 }
 
 namespace BepInEx.Logging
 {
     public static class Logger
     {
-        public static ManualLogSource CreateLogSource(string sourceName) => new ManualLogSource(sourceName);
+        public static ManualLogSource CreateLogSource(string sourceName) => new(sourceName);
     }
 
-    /// <summary>Writes each entry to the console as "[Level:Source] message".</summary>
-    public class ManualLogSource
+    public class ManualLogSource(string sourceName)
     {
-        private readonly string sourceName;
-
-        public ManualLogSource(string sourceName)
-        {
-            this.sourceName = sourceName;
-        }
-
-        public void LogDebug(object data) => Log("Debug", data);
-
-        public void LogError(object data) => Log("Error", data);
-
-        private void Log(string level, object data) => Console.WriteLine($"[{level}:{sourceName}] {data}");
+        public void LogDebug(object data) => Console.WriteLine($"[Debug:{sourceName}] {data}");
+        public void LogError(object data) => Console.WriteLine($"[Error:{sourceName}] {data}");
     }
 }

@@ -1,7 +1,14 @@
-// The start: does the hosts' part and no more. BepInEx puts the plug-in on a GameObject; the plug-in's
-// log lines appear on the console as they are written.
+// The start: the hosts' part, then frames.
 using UnityEngine;
 using VaMScriptLoadFixBepInEx;
+using VaMVMDPlayPlugin;
 
+var vam = new GameObject("SuperController").AddComponent<SuperController>();
 var bepInEx = new GameObject("BepInEx_Manager");
 bepInEx.AddComponent<VaMScriptLoadFixPlugin>();
+bepInEx.AddComponent<VMDPlayBepInExPlugin>();
+vam.StartCoroutine(vam.AddAtomByType("Person", "Person", true, false, false));
+VAMPluginHandler.InstallPluginToPerson(vam.GetAtomByUid("Person"));
+for (int frame = 0; frame < 60; frame++) {
+    MonoBehaviour.RunFrame();
+}

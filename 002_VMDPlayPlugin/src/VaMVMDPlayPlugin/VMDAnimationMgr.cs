@@ -123,4 +123,10 @@ namespace VaMVMDPlayPlugin {
             callback?.Invoke();
         }
     }
+
+    public class VAMVMDGUI : CoreVMDGUI<Atom> {
+    }
+
+    public class VAMCustomSoundMgr : CoreCustomSoundMgr {
+    }
 }
