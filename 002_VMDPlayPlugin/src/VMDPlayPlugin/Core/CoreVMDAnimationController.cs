@@ -53,8 +53,9 @@ namespace VMDPlayPlugin.Core
             {
                 for (int pass = 0; pass < 40; pass++)
                 {
-                    foreach (var joint in new[] { leg[1], leg[0] })
+                    for (int i = 1; i >= 0; i--)
                     {
+                        Transform joint = leg[i];
                         joint.rotation = Quaternion.FromToRotation(leg[2].position - joint.position, leg[3].position - joint.position) * joint.rotation;
                     }
                 }
