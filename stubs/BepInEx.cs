@@ -17,7 +17,7 @@ namespace BepInEx
     public abstract class BaseUnityPlugin : MonoBehaviour
     {
         public PluginInfo Info => new() { Location = GetType().Assembly.Location };
-        protected ManualLogSource Logger => BepInEx.Logging.Logger.CreateLogSource(GetType().GetCustomAttribute<BepInPlugin>().Name);
+        protected ManualLogSource Logger => field ??= BepInEx.Logging.Logger.CreateLogSource(GetType().GetCustomAttribute<BepInPlugin>().Name);
         protected readonly ConfigFile Config = new();
     }
 }
