@@ -114,8 +114,7 @@ namespace VaMVMDPlayPlugin {
         private IEnumerator CreateSceneControllerAtomCo(Action callback) {
             var controllerAtom = SuperController.singleton.GetAtomByUid("VMDPlayScene");
             if (controllerAtom == null) {
-                var resAtom = SuperController.singleton.AddAtomByType("Empty", "VMDPlayScene", true, false, false);
-                yield return resAtom;
+                yield return SuperController.singleton.AddAtomByType("Empty", "VMDPlayScene", true, false, false);
                 controllerAtom = SuperController.singleton.GetAtomByUid("VMDPlayScene");
             }
             VAMPluginHandler.InstallPluginToPerson(controllerAtom);
