@@ -17,8 +17,7 @@ namespace VaMScriptLoadFixBepInEx
             try
             {
                 // Compiles DummyScript.cs from this plugin's own folder, so the file must sit
-                // beside the plugin assembly. The domain name "DUMMY" and flag true are passed as
-                // given.
+                // beside the plugin assembly.
                 var dummyScriptType = ScriptDomain.CreateDomain("DUMMY", true).CompileAndLoadScriptFile(Path.Combine(Path.GetDirectoryName(Info.Location), "DummyScript.cs"));
                 Logger.LogDebug(string.Format("Loading DummyScript for avoid dynamic script compilation problem. {0}", dummyScriptType));
             }
