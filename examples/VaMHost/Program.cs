@@ -1,4 +1,4 @@
-// The start: the hosts' part, then frames.
+// Does the hosts' part, VaM's and BepInEx's, then runs frames.
 using UnityEngine;
 using VaMScriptLoadFixBepInEx;
 using VaMVMDPlayPlugin;
