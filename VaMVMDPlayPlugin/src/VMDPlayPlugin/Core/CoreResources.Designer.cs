@@ -17,10 +17,9 @@ namespace VMDPlayPlugin.Core
         {
             get
             {
-                if ((resourceMan == null))
+                if (resourceMan == null)
                 {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("VaMVMDPlayPlugin.Core.CoreResources", typeof(CoreResources).Assembly);
-                    resourceMan = temp;
+                    resourceMan = new global::System.Resources.ResourceManager("VaMVMDPlayPlugin.Core.CoreResources", typeof(CoreResources).Assembly);
                 }
                 return resourceMan;
             }
@@ -43,8 +42,7 @@ namespace VMDPlayPlugin.Core
         {
             get
             {
-                object obj = ResourceManager.GetObject("file_icon", resourceCulture);
-                return ((byte[])(obj));
+                return (byte[])ResourceManager.GetObject("file_icon", resourceCulture);
             }
         }
 
@@ -52,8 +50,7 @@ namespace VMDPlayPlugin.Core
         {
             get
             {
-                object obj = ResourceManager.GetObject("folder_icon", resourceCulture);
-                return ((byte[])(obj));
+                return (byte[])ResourceManager.GetObject("folder_icon", resourceCulture);
             }
         }
     }
