@@ -141,6 +141,12 @@ public struct Vector3(float x, float y, float z)
     public static Vector3 operator *(Vector3 a, float d) => (V)a * d;
 }
 
+public static class Mathf
+{
+    public const float Rad2Deg = 180 / MathF.PI;
+    public static float Atan(float f) => MathF.Atan(f);
+}
+
 public struct Quaternion(float x, float y, float z, float w)
 {
     public float x = x, y = y, z = z, w = w;

@@ -41,7 +41,7 @@ namespace VMDPlayPlugin.Core
                 Quaternion handRotation = arm[1].rotation, local = arm[1].localRotation;
                 Vector3 axis = arm[1].localPosition;
                 float twist = Vector3.Dot(new Vector3(local.x, local.y, local.z), axis.normalized);
-                arm[0].rotation *= Quaternion.AngleAxis((float)(Math.Atan(twist / local.w) * 180 / Math.PI), axis);
+                arm[0].rotation *= Quaternion.AngleAxis(Mathf.Atan(twist / local.w) * Mathf.Rad2Deg, axis);
                 arm[1].rotation = handRotation;
             }
         }
