@@ -154,7 +154,7 @@ public struct Quaternion(float x, float y, float z, float w)
     public static implicit operator Quaternion(Q q) => new Quaternion(q.X, q.Y, q.Z, q.W);
     public static Quaternion identity => Q.Identity;
     public static Quaternion Inverse(Quaternion q) => Q.Conjugate(q);
-    public static Quaternion AngleAxis(float angle, Vector3 axis) => Q.CreateFromAxisAngle(axis.normalized, angle * MathF.PI / 180);
+    public static Quaternion AngleAxis(float angle, Vector3 axis) => Q.CreateFromAxisAngle(axis.normalized, angle / Mathf.Rad2Deg);
     public static Quaternion FromToRotation(Vector3 from, Vector3 to) =>
         Q.Normalize(new Q(V.Cross(from, to), from.magnitude * to.magnitude + V.Dot(from, to)));
     public static Quaternion operator *(Quaternion a, Quaternion b) => (Q)a * (Q)b;
